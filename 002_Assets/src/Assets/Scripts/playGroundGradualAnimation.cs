@@ -1,0 +1,21 @@
+using UnityEngine;
+using System.Collections;
+
+[System.Serializable]
+public class playGroundGradualAnimation : MonoBehaviour
+{
+
+	public void Update ()
+	{
+		StartCoroutine("playAnimation");
+
+	}
+
+	public IEnumerator playAnimation()
+	{
+		animation.CrossFade("win2start");
+		yield return new WaitForSeconds(animation.clip.length);
+		
+		Application.LoadLevel(0);
+	}
+}

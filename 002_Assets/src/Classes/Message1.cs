@@ -1,0 +1,28 @@
+using UnityEngine;
+
+[System.Serializable]
+public class Message1 : MonoBehaviour
+{
+	private string strLevelPayReturn;
+
+	public virtual void messgae3(string str)
+	{
+		this.strLevelPayReturn = str;
+		PlayerPrefs.SetString("LevelPay", str);
+		PlayerPrefs.Save();
+	}
+
+	public virtual string getLevelPayReturn()
+	{
+		return this.strLevelPayReturn;
+	}
+
+	public virtual void Main()
+	{
+	}
+
+	public Message1()
+	{
+		this.strLevelPayReturn = string.Empty;
+	}
+}
