@@ -15,6 +15,7 @@ public class MainMenu : MonoBehaviour
 	private Rect moreGameStyleRect;
 	public GameObject selectLevelMenu;
 	public GameObject setUpVolumeMenu;
+	public GameObject exitMenu;
 	private WWW www;
 	public GUITexture payMenu;
 	public Material startMatieral;
@@ -61,6 +62,7 @@ public class MainMenu : MonoBehaviour
 		this.musicVolumeRect = new Rect(this.sw * 0.4f, this.sh * 0.75f, this.sw * 0.2f, this.sh * 0.075f);
 		this.aboutStyleRect = new Rect(this.sw * 0.1f, this.sh * 0.85f, this.sw * 0.07f, this.sh * 0.075f);
 		this.moreGameStyleRect = new Rect(this.sw * 0.7f, this.sh * 0.85f, this.sw * 0.2f, this.sh * 0.075f);
+		this.quitStyleRect = new Rect(this.sw * 0.85f, this.sh * 0.05f, this.sw * 0.1f, this.sh * 0.075f);
 	}
 
 	public virtual void Update()
@@ -101,6 +103,10 @@ public class MainMenu : MonoBehaviour
 			PlayerPrefs.Save();
 			Resources.UnloadUnusedAssets();
 			Application.LoadLevel("positon");
+		}
+		if (GUI.Button(this.quitStyleRect, string.Empty, this.quitStyle))
+		{
+			this.exitMenu.active = true;
 		}
 		if (GUI.Button(this.musicVolumeRect, string.Empty, this.musicVolumeStyle))
 		{

@@ -103,7 +103,7 @@ public class EnemyScript : MonoBehaviour
     public GameObject trashObj;
 
     //通过脚本获得CameraShake的脚本里的一个函数的引用
-    explodeCameraEffect mCameraECEJs;
+    cameraShakeCtrl mCameraECEJs;
 
     //敌人瞄准的目标
     public GameObject thisAim;
@@ -130,7 +130,7 @@ public class EnemyScript : MonoBehaviour
         lose_score.volume = messageCarrier.musicVolume;
 
         //get the references (this function)
-        mCameraECEJs = (explodeCameraEffect)Camera.main.gameObject.GetComponent("explodeCameraEffect");
+        mCameraECEJs = (cameraShakeCtrl)Camera.main.gameObject.GetComponent("cameraShakeCtrl");
 
         //get the current accel 记录初始的加速度
         iniAccel = (int)accel;

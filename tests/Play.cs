@@ -1,0 +1,34 @@
+// Test helper: a fresh engine, fresh script statics and the example's scenes, as the example runs them.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityStandIn;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public abstract class Play : IDisposable
+{
+	protected readonly List<string> Output = new List<string>();
+	readonly string prefs = Path.Combine(Path.GetTempPath(), "td-test-" + Guid.NewGuid() + ".prefs");
+
+	protected Play()
+	{
+		foreach (var t in typeof(Game).Assembly.GetTypes()) t.TypeInitializer?.Invoke(null, null);
+		Engine.Reset(prefs);
+		Engine.Output = Output.Add;
+		Scenes.Register();
+	}
+
+	public void Dispose() { Engine.Output = Console.WriteLine; File.Delete(prefs); }
+
+	protected static void Load(object level) { Engine.Load(level); Engine.Step(); }
+	protected static void Click(float x, float y) { Engine.Click(x, y); Engine.Step(); }
+	protected static void Wait(float seconds) { Engine.Run(seconds); }
+	protected static GameObject Find(string name) { return GameObject.Find(name); }
+	protected static T Get<T>(string name) where T : Component { return Find(name).GetComponent<T>(); }
+	protected static bool Shows(string texture) { return Engine.Screen.Any(r => r.Text.StartsWith(texture)); }
+	protected bool Heard(string sound) { return Output.Any(l => l.StartsWith("[sound] " + sound + " ")); }
+}
