@@ -64,7 +64,8 @@ public static class Program
 				{
 					var r = g.GetComponent<Renderer>();
 					var tex = r && r.enabled && r.material.mainTexture ? " shows " + r.material.mainTexture.name : "";
-					Console.WriteLine($"  {g.name} [{g.tag}] at {g.transform.position}{tex}");
+					if (g.transform.parent == null || tex != "" || g.tag != "Untagged")
+						Console.WriteLine($"  {(g.transform.parent == null ? "" : "  ")}{g.name} [{g.tag}] at {g.transform.position}{tex}");
 				}
 				break;
 			case "prefs": foreach (var p in PlayerPrefs.All) Console.WriteLine($"  {p.Key} = {Convert.ToString(p.Value, CultureInfo.InvariantCulture)}"); break;

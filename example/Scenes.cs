@@ -212,7 +212,8 @@ public static class Scenes
 			g.health = Tex("health");
 			g.jiangZhang = Tex("wood");
 			g.leftEnemiesTexture = new Texture[] { Tex("enemiesLeftBar"), Tex("enemiesLeftMark") };
-			g.pauseStyles[0].normal.background = Tex("pause");
+			g.pauseStyle.normal.background = g.pauseStyles[0].normal.background = Tex("pause");
+			g.mainMenuStyle.normal.background = Tex("menu");
 			g.pauseStyles[1].normal.background = Tex("resume");
 			g.mainMenuStyles[1].normal.background = Tex("menuOpen");
 			g.openButtonBarStyle.normal.background = Tex("buttonBar");
