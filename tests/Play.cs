@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityStandIn;
 using Xunit;
@@ -16,7 +17,12 @@ public abstract class Play : IDisposable
 
 	protected Play()
 	{
-		foreach (var t in typeof(Game).Assembly.GetTypes()) t.TypeInitializer?.Invoke(null, null);
+		foreach (var t in typeof(Game).Assembly.GetTypes())
+		{
+			foreach (var f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Where(f => !f.IsLiteral))
+				f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+			t.TypeInitializer?.Invoke(null, null);
+		}
 		Engine.Reset(prefs);
 		Engine.Output = Output.Add;
 		Scenes.Register();
