@@ -5,18 +5,10 @@ using Xunit;
 
 public class BattleTests : Play
 {
-	static Game Game { get { return Get<Game>("game"); } }
 	static string Hud(string icon, int digits)
 	{
 		var s = Engine.Screen.SkipWhile(r => r.Text != icon).Skip(1).Take(digits);
 		return string.Concat(s.Select(r => r.Text));
-	}
-
-	static void Build(float buttonX, string stone)
-	{
-		Click(buttonX, 0.9f);
-		Engine.Tap(stone);
-		Engine.Step();
 	}
 
 	[Fact]

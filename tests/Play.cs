@@ -36,5 +36,25 @@ public abstract class Play : IDisposable
 	protected static GameObject Find(string name) { return GameObject.Find(name); }
 	protected static T Get<T>(string name) where T : Component { return Find(name).GetComponent<T>(); }
 	protected static bool Shows(string texture) { return Engine.Screen.Any(r => r.Text.StartsWith(texture)); }
+	protected static Game Game { get { return Get<Game>("game"); } }
+
+	// a tower button, then a tap on the stone; the tower starts the frame after
+	protected static void Build(float buttonX, params string[] stones)
+	{
+		foreach (var stone in stones)
+		{
+			Click(buttonX, 0.9f);
+			Engine.Tap(stone);
+			Engine.Step();
+		}
+	}
+
+	protected static void WaitFor(Func<bool> done, float seconds = 60)
+	{
+		float end = Time.time + seconds;
+		while (!done() && Time.time < end) Engine.Step();
+		Assert.True(done());
+	}
+
 	protected bool Heard(string sound) { return Output.Any(l => l.StartsWith("[sound] " + sound + " ")); }
 }

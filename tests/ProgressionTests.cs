@@ -5,21 +5,6 @@ using Xunit;
 
 public class ProgressionTests : Play
 {
-	static Game Game { get { return Get<Game>("game"); } }
-
-	static void Build(float buttonX, string stone)
-	{
-		Click(buttonX, 0.9f);
-		Engine.Tap(stone);
-		Engine.Step();
-	}
-
-	static void WaitFor(System.Func<bool> done, float seconds = 60)
-	{
-		float end = Time.time + seconds;
-		while (!done() && Time.time < end) Engine.Step();
-		Assert.True(done());
-	}
 
 	[Fact]
 	public void PrologueShowsThreePagesThenUnlocksLevelTwoAndOpensLevelSelect()
@@ -259,10 +244,7 @@ public class ProgressionTests : Play
 	{
 		Load(8);
 		Game.playersWood = 2000;
-		Build(0.64f, "stone1");
-		Build(0.64f, "stone2");
-		Build(0.64f, "stone3");
-		Build(0.64f, "stone4");
+		Build(0.64f, "stone1", "stone2", "stone3", "stone4");
 		WaitFor(() => Game.planeBombFlag && Game.currentTotalBombPlane == 1, 90);
 		Click(0.79f, 0.9f);
 		Wait(1);
@@ -277,10 +259,7 @@ public class ProgressionTests : Play
 		PlayerPrefs.SetInt("currentTotalBombPlane", 3);
 		Load(11);
 		Game.playersWood = 2000;
-		Build(0.64f, "stone1");
-		Build(0.64f, "stone2");
-		Build(0.64f, "stone3");
-		Build(0.64f, "stone4");
+		Build(0.64f, "stone1", "stone2", "stone3", "stone4");
 		Click(0.79f, 0.9f);
 		Wait(1);
 		Engine.Tap("lane1");
@@ -309,7 +288,7 @@ public class ProgressionTests : Play
 		Assert.NotNull(Find("selectLevel"));
 		Load(12);
 		Game.playersWood = 5000;
-		foreach (var stone in new[] { "stone1", "stone2", "stone3", "stone4", "stone5" }) Build(0.64f, stone);
+		Build(0.64f, "stone1", "stone2", "stone3", "stone4", "stone5");
 		WaitFor(() => Find("winGUI"), 90);
 		Wait(10.1f);
 		Assert.True(Shows("第十章胜利结局"));
