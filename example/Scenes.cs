@@ -25,7 +25,11 @@ public static class Scenes
 		Engine.RegisterScene(0, "MainMenu", () => { Common(); BuildMenus(true); });
 		Engine.RegisterScene(1, "prologue", () => { Common(); var m = BuildMenus(false); Appraise(m.levelSelect); });
 		for (int level = 2; level <= 12; level++) { int l = level; Engine.RegisterScene(l, "level" + l, () => Battle(l)); }
-		Engine.RegisterScene(Ranking, "positon", () => { Common(); Add<getPosition>(new GameObject("getPosition"), p => p.militaryRankT = Texs("rank", 11)); });
+		Engine.RegisterScene(Ranking, "positon", () => { Common(); Add<getPosition>(new GameObject("getPosition"), p =>
+		{
+			p.militaryRankT = Texs("rank", 11);
+			(p.refrashStyle.normal.background, p.quitStyle.normal.background) = (Tex("refresh"), Tex("quit"));
+		}); });
 		Prefabs();
 	}
 

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using UnityEngine;
 using UnityStandIn;
 using Xunit;
@@ -15,20 +16,24 @@ public abstract class Play : IDisposable
 	protected readonly List<string> Output = new List<string>();
 	readonly string prefs = Path.Combine(Path.GetTempPath(), "td-test-" + Guid.NewGuid() + ".prefs");
 
+	static Dictionary<FieldInfo, object> initialStatics; // the scripts' statics as a fresh start has them
+
 	protected Play()
 	{
-		foreach (var t in typeof(Game).Assembly.GetTypes())
+		if (initialStatics == null)
 		{
-			foreach (var f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Where(f => !f.IsLiteral))
-				f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
-			t.TypeInitializer?.Invoke(null, null);
+			var types = typeof(Game).Assembly.GetTypes().Where(t => !t.ContainsGenericParameters).ToList();
+			foreach (var t in types) RuntimeHelpers.RunClassConstructor(t.TypeHandle);
+			initialStatics = types.SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+				.Where(f => !f.IsLiteral && !f.IsInitOnly).ToDictionary(f => f, f => f.GetValue(null));
 		}
+		foreach (var f in initialStatics) f.Key.SetValue(null, f.Value);
 		Engine.Reset(prefs);
 		Engine.Output = Output.Add;
 		Scenes.Register();
 	}
 
-	public void Dispose() { Engine.Output = Console.WriteLine; File.Delete(prefs); }
+	public virtual void Dispose() { Engine.Output = Console.WriteLine; File.Delete(prefs); }
 
 	protected static void Load(object level) { Engine.Load(level); Engine.Step(); }
 	protected static void Click(float x, float y) { Engine.Click(x, y); Engine.Step(); }

@@ -158,8 +158,11 @@ namespace UnityStandIn
 		internal static void Report(Exception ex)
 		{
 			var frame = ex.StackTrace?.Split('\n').FirstOrDefault(l => !l.Contains("UnityStandIn") && !l.Contains("System."))?.Trim();
-			Print($"{ex.GetType().Name}: {ex.Message}\n  {frame}");
+			var text = $"{ex.GetType().Name}: {ex.Message}\n  {frame}";
+			if (text != lastReport) Print(text); // a repeat of the last one is collapsed, as Unity's console can
+			lastReport = text;
 		}
+		static string lastReport;
 
 		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
 		{
