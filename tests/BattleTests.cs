@@ -108,6 +108,32 @@ public class BattleTests : Play
 		Assert.InRange(Vector3.Distance(target.position, line.positions[0]), 0, 0.1f);
 		Wait(0.5f);
 		Assert.False(line.enabled);
+		WaitFor(() => Find("beHitedParticle(Clone)"), 5);
+		Wait(0.4f);
+		Assert.Null(Find("beHitedParticle(Clone)"));
+	}
+
+	[Fact]
+	public void TowerAimsAtTheClosestVisibleEnemyInRangeAndArrowsHitWithinTheirDamage()
+	{
+		Load(3);
+		Build(0.34f, "stone1");
+		var tower = Find("tower").transform.GetChild(0).GetComponent<Tower>();
+		Wait(4.3f);
+		var (near, far) = (Find("enemy1(Clone)").transform, Find("enemy2(Clone)").transform);
+		near.position = new Vector3(-3.5f, 0, 1.2f);
+		far.position = new Vector3(-4, 0, -1.5f);
+		tower.getClosestEnemy();
+		Assert.Equal(near, tower.target.root);
+		near.GetChild(3).tag = "hide";
+		tower.getClosestEnemy();
+		Assert.Equal(far, tower.target.root);
+		far.position = new Vector3(-4, 0, -2.1f);
+		tower.getClosestEnemy();
+		Assert.Null(tower.target);
+		var damages = Enumerable.Range(0, 50).Select(_ => ((GameObject)Object.Instantiate(tower.projPrefab)).GetComponent<ArrowScript>().shangHai).ToList();
+		Assert.All(damages, d => Assert.InRange(d, 15, 30));
+		Assert.True(damages.Distinct().Count() > 1);
 	}
 
 	[Fact]
@@ -129,10 +155,21 @@ public class BattleTests : Play
 		Engine.Tap("updateButton");
 		Engine.Step();
 		Assert.NotNull(Find("tower_lv2(Clone)"));
+		Game.playersWood = 500;
+		Engine.Tap("tower_lv2(Clone)");
+		Engine.Tap("updateButton");
+		Engine.Step();
+		Assert.Equal(400, Game.playersWood);
+		Engine.Tap("tower_lv3(Clone)");
+		Assert.Equal("max", Find("updateButton").renderer.material.mainTexture.name);
+		Engine.Tap("updateButton");
+		Engine.Step();
+		Assert.NotNull(Find("tower_lv3(Clone)"));
+		Engine.Tap("tower_lv3(Clone)");
 		Engine.Tap("salseButton");
 		Engine.Step();
-		Assert.Null(Find("tower_lv2(Clone)"));
-		Assert.Equal(40 + 40, Game.playersWood);
+		Assert.Null(Find("tower_lv3(Clone)"));
+		Assert.Equal(400 + 60, Game.playersWood);
 		Assert.Contains(GameObject.FindGameObjectsWithTag("shitou"), s => s.name == "tafang dibiao_spe(Clone)(Clone)" && s.transform.position.x == -4);
 	}
 

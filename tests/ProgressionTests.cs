@@ -29,7 +29,7 @@ public class ProgressionTests : Play
 		Click(0.43f, 0.37f);
 		Assert.Null(Find("missionMenu"));
 		Click(0.5f, 0.82f);
-		Assert.Equal(new[] { "0", "0", "0", "0", "0", "0", "0" }, Engine.Screen.Skip(Engine.Screen.Count - 7).Select(r => r.Text));
+		Assert.Equal(PlayerPrefs.GetInt("playerName").ToString("0000") + "0000000", string.Concat(Engine.Screen.Skip(Engine.Screen.Count - 11).Select(r => r.Text)));
 		Click(0.1f, 0.1f);
 		Click(0.24f, 0.82f);
 		Assert.NotNull(Find("buyMenu"));
@@ -85,6 +85,7 @@ public class ProgressionTests : Play
 		Assert.True(enemy.currHealth < 90);
 		Wait(2);
 		Assert.True(Game.planeBombReleaseFlag);
+		Assert.Null(Find("tankBoomb(Clone)"));
 	}
 
 	[Fact]
@@ -139,13 +140,12 @@ public class ProgressionTests : Play
 		Click(0.43f, 0.56f);
 		Assert.Equal(4, Engine.LoadedLevel);
 		Assert.Null(Find("enemy1(Clone)"));
-		Wait(2.5f);
-		Game.killedEnemies = 0;
-		MainMenu.killedEnemies = 2;
+		Build(0.34f, "stone1", "stone2");
+		WaitFor(() => Game.killedEnemies == 1);
 		Click(0.93f, 0.75f);
 		Click(0.5f, 0.76f);
 		Assert.NotNull(Find("backMenu"));
-		Assert.Equal(2, PlayerPrefs.GetInt("killedEnemies"));
+		Assert.Equal(1, PlayerPrefs.GetInt("killedEnemies"));
 		Click(0.56f, 0.56f);
 		Assert.Null(Find("backMenu"));
 		Assert.Equal(1, Time.timeScale);

@@ -263,6 +263,7 @@ public class EnemyScript : MonoBehaviour
         destroyHealthBar();
 
         gameScript.killedEnemies = gameScript.killedEnemies + 1;
+        MainMenu.killedEnemies = MainMenu.killedEnemies + 1;
 
         UnityEngine.Object.Destroy(this.gameObject);
 

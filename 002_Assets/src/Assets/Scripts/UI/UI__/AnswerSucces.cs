@@ -192,6 +192,7 @@ public class AnswerSucces : MonoBehaviour {
 		int result = v1+gameJs.killedEnemies;
 		PlayerPrefs.SetInt("killedEnemies",result);
 		PlayerPrefs.Save();
+		MainMenu.killedEnemies = 0;
 	}
 	/*初始化各种显示的rect*/
 	public  virtual void initRects() {
