@@ -28,7 +28,7 @@ public abstract class Play : IDisposable
 				.Where(f => !f.IsLiteral && !f.IsInitOnly).ToDictionary(f => f, f => f.GetValue(null));
 		}
 		foreach (var f in initialStatics) f.Key.SetValue(null, f.Value);
-		Engine.Reset(prefs);
+		Engine.Reset(prefs, 7);
 		Engine.Output = Output.Add;
 		Scenes.Register();
 	}

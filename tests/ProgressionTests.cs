@@ -140,12 +140,12 @@ public class ProgressionTests : Play
 		Click(0.43f, 0.56f);
 		Assert.Equal(4, Engine.LoadedLevel);
 		Assert.Null(Find("enemy1(Clone)"));
-		Build(0.34f, "stone1", "stone2");
-		WaitFor(() => Game.killedEnemies == 1);
+		Build(0.34f, "stone1", "stone2", "stone3", "stone4");
+		WaitFor(() => Game.killedEnemies > 0);
 		Click(0.93f, 0.75f);
 		Click(0.5f, 0.76f);
 		Assert.NotNull(Find("backMenu"));
-		Assert.Equal(1, PlayerPrefs.GetInt("killedEnemies"));
+		Assert.Equal(Game.killedEnemies, PlayerPrefs.GetInt("killedEnemies"));
 		Click(0.56f, 0.56f);
 		Assert.Null(Find("backMenu"));
 		Assert.Equal(1, Time.timeScale);

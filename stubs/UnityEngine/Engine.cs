@@ -35,9 +35,11 @@ namespace UnityStandIn
 
 		public static void Print(string line) { Output(line); }
 
-		/// <summary>Clears the scene, time, input and assets; PlayerPrefs are read from prefsFile.</summary>
-		public static void Reset(string prefsFile)
+		/// <summary>Clears the scene, time, input and assets; PlayerPrefs are read from prefsFile.
+		/// A seed makes UnityEngine.Random repeat itself (tests).</summary>
+		public static void Reset(string prefsFile, int? seed = null)
 		{
+			UnityEngine.Random.rng = seed.HasValue ? new System.Random(seed.Value) : new System.Random();
 			scene.Clear(); coroutines.Clear(); toDestroy.Clear(); invokes.Clear(); touching.Clear();
 			prefabs.Clear(); scenes.Clear(); sceneIndex.Clear(); Resources.cache.Clear();
 			pendingLevel = null; QuitRequested = false; Screen = new List<GuiRecord>();
