@@ -26,7 +26,7 @@ public class OnlineTests : Play
 	static string[] Labels() { return Engine.Screen.Where(r => r.Kind == "label").Select(r => r.Text).ToArray(); }
 
 	[Fact]
-	public void LeaderboardShowsTheRankingAndRefreshesIt()
+	public async System.Threading.Tasks.Task LeaderboardShowsTheRankingAndRefreshesIt()
 	{
 		string me = SystemInfo.deviceUniqueIdentifier.Substring(0, 10);
 		PlayerPrefs.SetInt("positionScore", 600);
@@ -35,7 +35,7 @@ public class OnlineTests : Play
 		Wait(0.1f);
 		Assert.Equal(new[] { me, "600", me, "600" }, Labels());
 		Assert.True(Shows("rank0"));
-		new HttpClient().GetStringAsync($"http://{address}/testWWW/GetIMENUM?imei=otherdevice&score=900").Wait();
+		await new HttpClient().GetStringAsync($"http://{address}/testWWW/GetIMENUM?imei=otherdevice&score=900");
 		Click(0.28f, 0.84f);
 		Wait(0.1f);
 		Assert.Equal(new[] { "otherdevice", "900", me, "600", me, "600" }, Labels());
