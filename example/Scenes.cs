@@ -144,7 +144,7 @@ public static class Scenes
 			Add<USButtonCtrl>(b);
 		}
 		var plane = Obj("bombPlane", new Vector3(-6, 1, 0));
-		Add<bombPlane>(plane, p => p.bombAudio = Clip("plane"));
+		Add<bombPlane>(plane);
 		Sound(plane, "plane");
 		var lanes = Obj("bombLineSelect", new Vector3(0, 0.5f, 0));
 		for (int k = 0; k < 3; k++)
@@ -161,7 +161,6 @@ public static class Scenes
 			var guide = Obj("wayTiper", new Vector3(-6.5f, 0, 1.2f));
 			Box(guide, Vector3.one * 0.3f);
 			Add<wayTiper>(guide, w => w.accel = 3);
-			Add<Renderer>(guide);
 			Child(guide, "turn");
 		}
 

@@ -20,7 +20,6 @@ namespace UnityEngine
 	public class Collider : Component
 	{
 		public bool enabled = true;
-		public bool isTrigger = true;
 		public Vector3 center;
 		public Vector3 size = Vector3.one;
 
@@ -180,7 +179,6 @@ namespace UnityEngine
 	public class AsyncOperation
 	{
 		public float progress = 1;
-		public bool isDone = true;
 	}
 
 	public class Resources

@@ -81,7 +81,7 @@ namespace UnityStandIn
 			return c;
 		}
 
-		// Unity's inspector leaves no serialized GUIStyle or string null.
+		// Unity's inspector leaves no public GUIStyle or string null.
 		static void SerializationDefaults(object c)
 		{
 			foreach (var f in Cloner.SerializedFields(c.GetType()))
@@ -183,7 +183,6 @@ namespace UnityStandIn
 				case null: return true;
 				case WaitForSeconds _: return Time.time >= co.resumeAt;
 				case WWW w: return w.isDone;
-				case Coroutine c: return c.done;
 				default: return true;
 			}
 		}
@@ -337,7 +336,7 @@ namespace UnityStandIn
 		{
 			for (var k = t; k != null && k != typeof(MonoBehaviour); k = k.BaseType)
 				foreach (var f in k.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-					if ((f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsNotSerialized && !f.IsInitOnly) yield return f;
+					if (f.IsPublic && !f.IsNotSerialized && !f.IsInitOnly) yield return f;
 		}
 
 		static IEnumerable<FieldInfo> BuiltInFields(Type t)
