@@ -48,13 +48,14 @@ public static class Program
 				Engine.Touches(new Touch { phase = TouchPhase.Moved, position = new Vector2(w / 2, h / 2), deltaPosition = new Vector2(F(c[1]) * w, -F(c[2]) * h) });
 				break;
 			case "pinch":
-				// two frames of two moving fingers: 'out' spreads them (zoom in), 'in' closes them (zoom out)
+				// two fingers put down, then moved the next frame: 'out' spreads them (zoom in), 'in' closes them (zoom out)
 				float[] spreads = c[1] == "out" ? new[] { 0.2f, 0.6f } : new[] { 0.6f, 0.2f };
 				foreach (var s in spreads)
 				{
+					var phase = s == spreads[0] ? TouchPhase.Began : TouchPhase.Moved;
 					Engine.Touches(
-						new Touch { phase = TouchPhase.Moved, position = new Vector2(w / 2 - s * w / 2, h / 2) },
-						new Touch { phase = TouchPhase.Moved, position = new Vector2(w / 2 + s * w / 2, h / 2) });
+						new Touch { phase = phase, position = new Vector2(w / 2 - s * w / 2, h / 2) },
+						new Touch { phase = phase, position = new Vector2(w / 2 + s * w / 2, h / 2) });
 				}
 				break;
 			case "wait": Engine.Run(F(c[1])); break;

@@ -149,12 +149,13 @@ public class BattleTests : Play
 		Assert.Null(Find("tower"));
 		Assert.NotNull(Find("tower_lv2(Clone)"));
 		Assert.Equal(500 - 50 - 50, Game.playersWood);
-		Game.playersWood = 40;
+		Game.playersWood = 60;
 		Engine.Tap("tower_lv2(Clone)");
 		Assert.Equal("塔一升级按钮 灰", Find("updateButton").renderer.material.mainTexture.name);
 		Engine.Tap("updateButton");
 		Engine.Step();
 		Assert.NotNull(Find("tower_lv2(Clone)"));
+		Assert.Equal(60, Game.playersWood);
 		Game.playersWood = 500;
 		Engine.Tap("tower_lv2(Clone)");
 		Engine.Tap("updateButton");
@@ -171,6 +172,16 @@ public class BattleTests : Play
 		Assert.Null(Find("tower_lv3(Clone)"));
 		Assert.Equal(400 + 60, Game.playersWood);
 		Assert.Contains(GameObject.FindGameObjectsWithTag("shitou"), s => s.name == "tafang dibiao_spe(Clone)(Clone)" && s.transform.position.x == -4);
+		Build(0.44f, "stone2");
+		Engine.Tap("totem");
+		Engine.Tap("updateButton");
+		Engine.Step();
+		Game.playersWood = 150;
+		Engine.Tap("totem_lv2(Clone)");
+		Engine.Tap("updateButton");
+		Engine.Step();
+		Assert.NotNull(Find("totem_lv2(Clone)"));
+		Assert.Equal(150, Game.playersWood);
 	}
 
 	[Fact]

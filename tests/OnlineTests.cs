@@ -50,9 +50,9 @@ public class OnlineTests : Play
 		server.Stop();
 		Load(Scenes.Ranking);
 		Engine.Step();
-		Assert.Equal(new[] { SystemInfo.deviceUniqueIdentifier.Substring(0, 10) }, Labels());
+		Assert.Empty(Labels());
 		Assert.Contains(Output, l => l.StartsWith("[www]"));
-		Assert.Contains(Output, l => l.StartsWith("FormatException"));
+		Assert.DoesNotContain(Output, l => l.Contains("Exception"));
 		Click(0.7f, 0.84f);
 		Assert.Equal(0, Engine.LoadedLevel);
 	}

@@ -41,6 +41,11 @@ public class ProgressionTests : Play
 		Click(0.43f, 0.37f);
 		Assert.NotNull(Find("missionMenu"));
 		Assert.Equal(2, missionMenu.selectLv);
+		PlayerPrefs.SetInt("lastPlayLevel", 12);
+		Load(0);
+		Click(0.5f, 0.58f);
+		Click(0.74f, 0.63f);
+		Assert.Equal(12, missionMenu.selectLv);
 		Load(0);
 		Click(0.5f, 0.58f);
 		Click(0.77f, 0.82f);

@@ -1200,7 +1200,7 @@ public class Game : MonoBehaviour
 				}else if(hit.collider.tag == "tower_lv2"){
 					buttonAction = "tower_lv2";
 					Debug.Log(hit.collider.tag);
-					if(playersWood >= 50){
+					if(playersWood >= towerUpToLevel3NeedWood){
 						updateButtonObj.renderer.material.mainTexture = updateLevelTexture[0];
 						
 						updateActionFlag = true;						
@@ -1233,7 +1233,7 @@ public class Game : MonoBehaviour
 					}	
 				}else if(hit.collider.tag == "totem_lv2"){
 					buttonAction = "totem_lv2";
-					if(playersWood >= 100){
+					if(playersWood >= totemUpToLevel3NeedWood){
 						updateButtonObj.renderer.material.mainTexture = updateLevelTexture[1];
 						
 						updateActionFlag = true;

@@ -63,7 +63,12 @@ public void Update ()
 		}
 		
 		
-		if (Input.touchCount > 1) if (Input.GetTouch(0).phase == TouchPhase.Moved || Input.GetTouch(1).phase == TouchPhase.Moved)  //缩放
+		if (Input.touchCount > 1 && (Input.GetTouch(0).phase == TouchPhase.Began || Input.GetTouch(1).phase == TouchPhase.Began))	//新的两指触摸：记下起始位置
+		{
+			oldPosition1 = Input.GetTouch (0).position;
+			oldPosition2 = Input.GetTouch (1).position;
+		}
+		else if (Input.touchCount > 1) if (Input.GetTouch(0).phase == TouchPhase.Moved || Input.GetTouch(1).phase == TouchPhase.Moved)  //缩放
 		{
 			//当前两点触摸坐标
 			Vector2 tempPosition1 = Input.GetTouch (0).position;

@@ -157,7 +157,7 @@ public class SelectLevel : MonoBehaviour
             Application.LoadLevel(1);
 
         }
-        for (int i = 1; i < 11; i++)
+        for (int i = 1; i < 12; i++)
             if (GUI.Button(levelRects[i], string.Empty, levelStylesCurrent[i])&&!showGen)
             if(lastPlayLevel>=i+1)loadLevel(i+1);
 

@@ -110,6 +110,7 @@ public class getPosition : MonoBehaviour {
 		www=new WWW(url);
 		
 		yield return www;
+		if(www.error!=null) yield break;
 		rdStr=www.text;
 		string sep = "#";
 		imeis_scores=(Array)rdStr.Split(sep.ToCharArray());

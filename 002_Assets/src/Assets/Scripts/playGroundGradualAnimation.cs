@@ -5,7 +5,7 @@ using System.Collections;
 public class playGroundGradualAnimation : MonoBehaviour
 {
 
-	public void Update ()
+	public void Start ()
 	{
 		StartCoroutine("playAnimation");
 
