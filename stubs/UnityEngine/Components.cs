@@ -192,7 +192,7 @@ namespace UnityEngine
 		{
 			for (var d = new DirectoryInfo(AppContext.BaseDirectory); d != null; d = d.Parent)
 			{
-				var r = Path.Combine(d.FullName, "002_Assets", "src", "Assets", "Resources");
+				var r = Path.Combine(d.FullName, "src", "Assets", "Resources");
 				if (Directory.Exists(r)) return r;
 			}
 			return "Resources";
