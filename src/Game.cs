@@ -574,7 +574,7 @@ public class Game : MonoBehaviour
 						winJs.enabled = true;
 						winGUI.gameObject.active = true;
 						audio.Stop();
-						(GetComponent(typeof(Game)) as Game).enabled = false;
+						enabled = false;
 					}
 				}
 			}else if(cLevel == 11){
@@ -600,12 +600,12 @@ public class Game : MonoBehaviour
 				baseHealth = 0;
 				winGUI.gameObject.active = true;
 				audio.Stop();
-				(GetComponent(typeof(Game)) as Game).enabled = false;
+				enabled = false;
 			}else{
 				winGUI.gameObject.active = true;
 				destroyGameObjects();
 				audio.Stop();
-				(GetComponent(typeof(Game)) as Game).enabled = false;
+				enabled = false;
 			}
 		}
 	}
@@ -780,7 +780,7 @@ public class Game : MonoBehaviour
 			}
 			
 			if (baseHealth <= 0) {
-				(GetComponent(typeof(Game)) as Game).enabled = false;
+				enabled = false;
 				loseGUI.gameObject.active = true;
 				if(isRingFail == false){
 					fail_music.Play();
@@ -1670,7 +1670,7 @@ public class Game : MonoBehaviour
 		
 		buttonClickMusicObj = Resources.Load("_soundObj/buttonClick") as GameObject;
 
-		salseButtonObj = GameObject.Find("salseButton") as GameObject;
+		salseButtonObj = GameObject.Find("salseButton");
 
 		updateButtonObj = GameObject.Find("updateButton");
 		

@@ -38,7 +38,7 @@ public class Tower_double_fire_point : MonoBehaviour
 		
 		GameObject hitEffect = (GameObject)Resources.Load("Prefabs/drawHitRange");	
 		
-		hitEffect = (GameObject)Instantiate( hitEffect,  transform.root.transform.position, Quaternion.identity );
+		hitEffect = (GameObject)Instantiate( hitEffect,  transform.root.position, Quaternion.identity );
 		hitEffect.transform.localScale = new Vector3(hitRange,hitRange,hitRange);
 		
 		audio.enabled = true;

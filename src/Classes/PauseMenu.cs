@@ -33,16 +33,16 @@ public class PauseMenu : MonoBehaviour
 
 	public PauseMenu()
 	{
-		this.sw = (float)Screen.width;
-		this.sh = (float)Screen.height;
+		this.sw = Screen.width;
+		this.sh = Screen.height;
 		this.flag = true;
 	}
 
 	public virtual void Start()
 	{
 		Screen.sleepTimeout = -1;
-		this.sw = (float)Screen.width;
-		this.sh = (float)Screen.height;
+		this.sw = Screen.width;
+		this.sh = Screen.height;
 		hideButtonFlags = false;
 		this.againRect = new Rect(this.sw * 0.389f, this.sh * 0.206f, this.sw * 0.222f, this.sh * 0.115f);
 		this.soundSwitchRect = new Rect(this.sw * 0.389f, this.sh * 0.331f, this.sw * 0.222f, this.sh * 0.115f);
@@ -114,22 +114,22 @@ public class PauseMenu : MonoBehaviour
 					Resources.UnloadAsset(this.quitStyle.hover.background);
 					Resources.UnloadAsset(this.quitStyle.active.background);
 					this.gameScript.hpPics[this.gameScript.hpPicTurn] = null;
-					this.buttonBg = (Texture)null;
-					this.againStyle.normal.background = (Texture2D)null;
-					this.againStyle.hover.background = (Texture2D)null;
-					this.againStyle.active.background = (Texture2D)null;
-					this.helpStyle.normal.background = (Texture2D)null;
-					this.helpStyle.hover.background = (Texture2D)null;
-					this.helpStyle.active.background = (Texture2D)null;
-					this.soundStyle.normal.background = (Texture2D)null;
-					this.soundStyle.hover.background = (Texture2D)null;
-					this.soundStyle.active.background = (Texture2D)null;
-					this.backStyle.normal.background = (Texture2D)null;
-					this.backStyle.hover.background = (Texture2D)null;
-					this.backStyle.active.background = (Texture2D)null;
-					this.quitStyle.normal.background = (Texture2D)null;
-					this.quitStyle.hover.background = (Texture2D)null;
-					this.quitStyle.active.background = (Texture2D)null;
+					this.buttonBg = null;
+					this.againStyle.normal.background = null;
+					this.againStyle.hover.background = null;
+					this.againStyle.active.background = null;
+					this.helpStyle.normal.background = null;
+					this.helpStyle.hover.background = null;
+					this.helpStyle.active.background = null;
+					this.soundStyle.normal.background = null;
+					this.soundStyle.hover.background = null;
+					this.soundStyle.active.background = null;
+					this.backStyle.normal.background = null;
+					this.backStyle.hover.background = null;
+					this.backStyle.active.background = null;
+					this.quitStyle.normal.background = null;
+					this.quitStyle.hover.background = null;
+					this.quitStyle.active.background = null;
 					Resources.UnloadUnusedAssets();
 				}
 				if (Game.soundSwitch)
@@ -225,22 +225,22 @@ public class PauseMenu : MonoBehaviour
 		Resources.UnloadAsset(this.quitStyle.hover.background);
 		Resources.UnloadAsset(this.quitStyle.active.background);
 		this.gameScript.hpPics[this.gameScript.hpPicTurn] = null;
-		this.buttonBg = (Texture)null;
-		this.againStyle.normal.background = (Texture2D)null;
-		this.againStyle.hover.background = (Texture2D)null;
-		this.againStyle.active.background = (Texture2D)null;
-		this.helpStyle.normal.background = (Texture2D)null;
-		this.helpStyle.hover.background = (Texture2D)null;
-		this.helpStyle.active.background = (Texture2D)null;
-		this.soundStyle.normal.background = (Texture2D)null;
-		this.soundStyle.hover.background = (Texture2D)null;
-		this.soundStyle.active.background = (Texture2D)null;
-		this.backStyle.normal.background = (Texture2D)null;
-		this.backStyle.hover.background = (Texture2D)null;
-		this.backStyle.active.background = (Texture2D)null;
-		this.quitStyle.normal.background = (Texture2D)null;
-		this.quitStyle.hover.background = (Texture2D)null;
-		this.quitStyle.active.background = (Texture2D)null;
+		this.buttonBg = null;
+		this.againStyle.normal.background = null;
+		this.againStyle.hover.background = null;
+		this.againStyle.active.background = null;
+		this.helpStyle.normal.background = null;
+		this.helpStyle.hover.background = null;
+		this.helpStyle.active.background = null;
+		this.soundStyle.normal.background = null;
+		this.soundStyle.hover.background = null;
+		this.soundStyle.active.background = null;
+		this.backStyle.normal.background = null;
+		this.backStyle.hover.background = null;
+		this.backStyle.active.background = null;
+		this.quitStyle.normal.background = null;
+		this.quitStyle.hover.background = null;
+		this.quitStyle.active.background = null;
 		Debug.Log("unlode tex pu");
 	}
 

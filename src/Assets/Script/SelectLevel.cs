@@ -67,7 +67,7 @@ public class SelectLevel : MonoBehaviour
 
         mainCamera = GameObject.Find("Main Camera");
         Game.closeTiShi();
-        Screen.sleepTimeout = ((int)(-1));
+        Screen.sleepTimeout = -1;
         level = Game.cLevel;
         sw = Screen.width;
         sh = Screen.height;

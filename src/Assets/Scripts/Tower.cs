@@ -43,7 +43,7 @@ using UnityEngine;
 			
 			//初始化射击范围
 			GameObject 			tHitRange = (GameObject)Resources.Load ("Prefabs/drawHitRange");
-			tHitRange = (GameObject)Instantiate (tHitRange, transform.root.transform.position, Quaternion.identity);
+			tHitRange = (GameObject)Instantiate (tHitRange, transform.root.position, Quaternion.identity);
 			tHitRange.transform.localScale = new Vector3 (hitRange, 1, hitRange);
 			
 			audio.enabled = true;

@@ -231,12 +231,12 @@ public class EnemyScript : MonoBehaviour
 
             //adjust the rotation of the tank(ai tank)
             heading = heading.normalized;
-            ((Transform)myTransform.GetChild(0)).transform.rotation = (UnityEngine.Quaternion)targetRotation;
+            myTransform.GetChild(0).rotation = (UnityEngine.Quaternion)targetRotation;
             myTransform.Translate(heading * Time.deltaTime * accel);
 
             //adjust the rotation of the picture(only adjust the picture)
-            angle = UnityEngine.Quaternion.Angle(((UnityEngine.Transform)myTransform.GetChild(0)).transform.rotation, UnityEngine.Quaternion.identity);
-            angle2 = UnityEngine.Quaternion.Angle(((UnityEngine.Transform)myTransform.GetChild(0)).transform.rotation, ((UnityEngine.Transform)myTransform.GetChild(2)).transform.rotation);
+            angle = UnityEngine.Quaternion.Angle(myTransform.GetChild(0).rotation, UnityEngine.Quaternion.identity);
+            angle2 = UnityEngine.Quaternion.Angle(myTransform.GetChild(0).rotation, myTransform.GetChild(2).rotation);
             if (angle2 < 90f)
             {
                 angle = 360f - angle;
@@ -455,8 +455,8 @@ public class EnemyScript : MonoBehaviour
         for (; i < lastWayPoint; i++)
         {
             objName = prefix + (i + 1).ToString();
-            wayPointsArray[i] = ((UnityEngine.Transform)GameObject.Find(objName).transform);
-            ((Transform)wayPointsArray[i]).tag = tagName;
+            wayPointsArray[i] = GameObject.Find(objName).transform;
+            wayPointsArray[i].tag = tagName;
         }
     }
 
