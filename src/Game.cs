@@ -984,8 +984,7 @@ public class Game : MonoBehaviour
 	}
 
 	public virtual void touchOrMouse(Ray rayname){
-		bool flag = true;
-		if(Physics.Raycast(rayname, out hit, Mathf.Infinity) && hit.collider.tag == "shitou" && tiShiState == flag){
+		if(Physics.Raycast(rayname, out hit, Mathf.Infinity) && hit.collider.tag == "shitou" && tiShiState){
 			if(objectToPlaceNm == "tower"){
 				playersWood -= towerCost;
 				placementPos = hit.transform.position;
@@ -1752,14 +1751,13 @@ public class Game : MonoBehaviour
 	}
 	
 	public virtual void USButtonRayDetect(Ray ray){
-		Boolean flag = true;
 		RaycastHit USHit = new RaycastHit();
 		if(Physics.Raycast(ray, out USHit , 20)){
 			if(USHit.transform.name == "salseButton"){
 				salseTemple();
 				hidUSButton();
 			}else if(USHit.transform.name == "updateButton"){
-				if(updateActionFlag == flag){
+				if(updateActionFlag){
 					updateTemple();
 					hidUSButton();
 				}
@@ -1769,7 +1767,7 @@ public class Game : MonoBehaviour
 
 	public virtual System.Collections.IEnumerator blinkBombButton (){
 		int cc = 0;
-		Boolean tFlag = default(bool);
+		bool tFlag = false;
 		blinkBombButtonFlag = true;
 		while(blinkBombButtonFlag){
 			if(cc % 5 == 0){

@@ -111,7 +111,7 @@ public class Tower_double_fire_point : MonoBehaviour
 	
 	public virtual void  initExplodeEfect ( Transform firePoint ,   GameObject explodeObj)
 	{
-		var effectClone = (GameObject)Instantiate( explodeObj,  firePoint.position, firePoint.rotation );
+		Instantiate( explodeObj,  firePoint.position, firePoint.rotation );
 	} 
 	
 	public virtual void  changeTowerPic ( Texture[] towerPics ,   float angle)

@@ -40,10 +40,9 @@ public class backMenu : MonoBehaviour
 
     public virtual void OnGUI()
     {
-        bool state = true;
 
 
-        if (gameObject.active == state)
+        if (gameObject.active)
         {
             GUI.DrawTexture(new Rect(0, 0, sw, sh), BBg);
             GUI.DrawTexture(new Rect(sw * 0.29f, sh * 0.293f, sw * 0.413f, sh * 0.39f), guiTexture.texture);

@@ -69,7 +69,6 @@ public class PauseMenu : MonoBehaviour
 
 	public virtual void OnGUI()
 	{
-		bool flag1 = true;
 		GUI.DrawTexture(new Rect(0F, 0F, this.sw, this.sh), this.BBg);
 		if (helppicFlag)
 		{
@@ -90,7 +89,7 @@ public class PauseMenu : MonoBehaviour
 			GUI.DrawTexture(this.bgRect, this.buttonBg);
 			if (GUI.Button(this.againRect, string.Empty, this.againStyle))
 			{
-				if ((Game.pauseState == flag1) && (!Game.buttonState))
+				if (Game.pauseState && (!Game.buttonState))
 				{
 					this.updateSt();
 					this.agMenu.gameObject.active = true;
@@ -183,7 +182,7 @@ public class PauseMenu : MonoBehaviour
 			}
 			if (GUI.Button(this.quitRect, string.Empty, this.quitStyle))
 			{
-				if ((Game.pauseState == flag1) && (!Game.buttonState))
+				if (Game.pauseState && (!Game.buttonState))
 				{
 					this.updateSt();
 					this.bkMenu.gameObject.active = true;

@@ -37,8 +37,7 @@ public class againMenu : MonoBehaviour
 
     public virtual void OnGUI()
     {
-        bool state = true;
-        if (gameObject.active == state)
+        if (gameObject.active)
         {
             GUI.DrawTexture(new Rect(sw * 0.29f, sh * 0.293f, sw * 0.413f, sh * 0.39f), guiTexture.texture);
 

@@ -123,7 +123,7 @@ using UnityEngine;
 		//爆炸效果和烟火效果
 		public void initExplodeEfect (int explodePoint, GameObject explodeObj)
 		{
-			GameObject 			pExplodeObj = (GameObject)Instantiate (explodeObj,
+			Instantiate (explodeObj,
 			fps [explodePoint].position, 
 			fps [explodePoint].rotation);
 		}

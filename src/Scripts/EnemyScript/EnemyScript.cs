@@ -471,9 +471,6 @@ public class EnemyScript : MonoBehaviour
     //初始化航线的个数和老巢位置
     public virtual void initLvData()
     {
-        int currentLevel;
-        currentLevel = this.currentLevel;
-
         if (currentLevel == 2)
         {
             lastWayPoint = 11;

@@ -32,11 +32,9 @@ public class HealthBarScript : MonoBehaviour
 		myTransform = transform;
 		healthBarObj = Instantiate(healthBarPrefab , myTransform.position , myTransform.rotation) as GameObject;
 		
-		var game = GameObject.Find ("game");
-		var base2 = game.GetComponent("Game");
-		var gameLv = (Game)base2;
+		var game = (Game)GameObject.Find ("game").GetComponent("Game");
 		
-		this.initLvData(gameLv.currentLevel);
+		this.initLvData(game.currentLevel);
 		
 		this.GetComponent<AudioSource>().enabled = true;
 	}
