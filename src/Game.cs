@@ -1913,8 +1913,4 @@ public class Game : MonoBehaviour
 			numsPic2[i] = null;
 		}
 	}
-	
-	public virtual void Main (){
-		
-	}
 }

@@ -154,7 +154,4 @@ public class Tower_double_fire_point : MonoBehaviour
 		
 	}
 	
-	public virtual void Main () {
-	}
-	
 }

@@ -137,7 +137,4 @@ public class changeWalkPic : MonoBehaviour {
 		}
 		
 	}
-	
-	public virtual void Main () {
-	}
 }

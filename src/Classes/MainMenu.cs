@@ -164,10 +164,6 @@ public class MainMenu : MonoBehaviour
 		yield return this.www;
 	}
 
-	public virtual void Main()
-	{
-	}
-
 	public MainMenu()
 	{
 		this.initLevelButtonStyleFlage = true;

@@ -3,7 +3,7 @@ using UnityEngine;
 [System.Serializable]
 public class Message1 : MonoBehaviour
 {
-	private string strLevelPayReturn;
+	private string strLevelPayReturn = string.Empty;
 
 	public virtual void messgae3(string str)
 	{
@@ -15,14 +15,5 @@ public class Message1 : MonoBehaviour
 	public virtual string getLevelPayReturn()
 	{
 		return this.strLevelPayReturn;
-	}
-
-	public virtual void Main()
-	{
-	}
-
-	public Message1()
-	{
-		this.strLevelPayReturn = string.Empty;
 	}
 }

@@ -31,13 +31,6 @@ public class PauseMenu : MonoBehaviour
 	private Texture BBg;
 	private Game gameScript;
 
-	public PauseMenu()
-	{
-		this.sw = Screen.width;
-		this.sh = Screen.height;
-		this.flag = true;
-	}
-
 	public virtual void Start()
 	{
 		Screen.sleepTimeout = -1;
@@ -241,15 +234,5 @@ public class PauseMenu : MonoBehaviour
 		this.quitStyle.hover.background = null;
 		this.quitStyle.active.background = null;
 		Debug.Log("unlode tex pu");
-	}
-
-	public virtual void Main()
-	{
-	}
-
-	static PauseMenu()
-	{
-		helppicFlag = false;
-		hideButtonFlags = false;
 	}
 }

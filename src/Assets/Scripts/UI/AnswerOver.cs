@@ -83,6 +83,4 @@ public class AnswerOver : MonoBehaviour {
 		gameObject.active = false;
 		
 	}
-	public virtual void Main() {
-	}
 }

@@ -350,6 +350,4 @@ public class AnswerSucces : MonoBehaviour {
 		gameObject.active = false;
 		
 	}
-	public virtual void Main() {
-	}
 }

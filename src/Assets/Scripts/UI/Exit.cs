@@ -20,6 +20,4 @@ public class Exit : MonoBehaviour {
 		if (GUI.Button(rect2, string.Empty, cnlStyle)) 
 			gameObject.active = false;
 	}
-	public virtual void Main() {
-	}
 }
