@@ -1187,7 +1187,7 @@ public class Game : MonoBehaviour
 				resetUSButton(temTowerObject);
 				if(hit.collider.tag == "tower"){
 					buttonAction = "tower";
-					if(playersWood >= 50){
+					if(playersWood >= towerUpToLevel2NeedWood){
 						updateButtonObj.renderer.material.mainTexture = updateLevelTexture[0];
 						
 						updateActionFlag = true;
@@ -1221,7 +1221,7 @@ public class Game : MonoBehaviour
 				resetUSButton(temTowerObject);
 				if(hit.collider.tag == "tower2"){
 					buttonAction = "tower2";
-					if(playersWood >= 100){
+					if(playersWood >= totemUpToLevel2NeedWood){
 						updateButtonObj.renderer.material.mainTexture = updateLevelTexture[1];
 						
 						updateActionFlag = true;
@@ -1264,7 +1264,7 @@ public class Game : MonoBehaviour
 					}
 				}else if(hit.collider.tag == "tower3Lv2"){
 					buttonAction = "tower3Lv2";
-					if(playersWood >= 200){
+					if(playersWood >= tower3UpToLevel3NeedWood){
 						updateButtonObj.renderer.material.mainTexture = updateLevelTexture[2];
 						
 						updateActionFlag = true;
@@ -1834,27 +1834,27 @@ public class Game : MonoBehaviour
 	}
 
 	public virtual void powerInspector (){
-		if(playersWood < 50){
+		if(playersWood < towerCost){
 			towerBtn.normal.background = towerBtnT2 as Texture2D;
 		}else{
 			towerBtn.normal.background = towerBtnT1 as Texture2D;
 		}
 		if(tower2Switch){
-			if(playersWood < 100){
+			if(playersWood < totemCost){
 				totemBtn.normal.background = totemBtnT2 as Texture2D;
 			}else{
 				totemBtn.normal.background = totemBtnT1 as Texture2D;
 			}
 		}
 		if(tower3Switch){
-			if(playersWood < 200){
+			if(playersWood < tower3Cost){
 				towerBtn3.normal.background = towerBtn3T2 as Texture2D;
 			}else{
 				towerBtn3.normal.background = towerBtn3T1 as Texture2D;
 			}
 		}
 		if(tower4Switch){
-			if(playersWood < 400){
+			if(playersWood < tower4Cost){
 				towerBtn4.normal.background = towerBtn4T2 as Texture2D;
 			}else{
 				towerBtn4.normal.background = towerBtn4T1 as Texture2D;
