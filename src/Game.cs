@@ -667,7 +667,7 @@ public class Game : MonoBehaviour
 			fail_music.Stop();
 		}
 		
-		initTanWave();
+		initTankWave();
 		
 		Time.timeScale = gameSpeed;
 		
@@ -766,7 +766,7 @@ public class Game : MonoBehaviour
 				repeatInvokeMethodTimer = Time.time;
 
 				if(Time.time >= USBTimer + 3){
-					hidUSButton();
+					hideUSButton();
 				}
 
 				powerInspector();
@@ -775,7 +775,7 @@ public class Game : MonoBehaviour
 			spawnTimeLeft =(int)( Time.time - spawnTime);
 			
 			if (spawnTimeLeft >= spawnTimeSeconds) {
-				InitEmemys();
+				InitEnemies();
 
 			}
 			
@@ -1398,7 +1398,7 @@ public class Game : MonoBehaviour
 	
 	private int i = 0;
 	
-	public virtual void InitEmemys (){
+	public virtual void InitEnemies (){
 		if (i < waveFormation.length) {
 			if ((int)(waveFormation[i]) == 0) {
 				spawnTime = Time.time;
@@ -1490,42 +1490,42 @@ public class Game : MonoBehaviour
 		handleTipRect = new Rect(sw *0.78f, 0.75f*sh,0.05f*sw,0.08f*sh);
 	}
 	
-	public virtual void initTanWave (){
+	public virtual void initTankWave (){
 		waveFormation = new UnityScript.Lang.Array();
 		
-		foreach(String tes in tankSetupString){
-			String[] aBCs = tes.Split(",".ToCharArray());
-			foreach(String abc in aBCs){
-				if (abc == "0") {
+		foreach(String wave in tankSetupString){
+			String[] enemyKinds = wave.Split(",".ToCharArray());
+			foreach(String enemyKind in enemyKinds){
+				if (enemyKind == "0") {
 					waveFormation.push(0);
-				} else if (abc == "1") {
+				} else if (enemyKind == "1") {
 					waveFormation.push(1);
 					enemiesLeft++;
-				} else if (abc == "2") {
+				} else if (enemyKind == "2") {
 					waveFormation.push(2);
 					enemiesLeft++;
-				} else if (abc == "3") {
+				} else if (enemyKind == "3") {
 					waveFormation.push(3);
 					enemiesLeft++;
-				} else if (abc == "4") {
+				} else if (enemyKind == "4") {
 					waveFormation.push(4);
 					enemiesLeft++;
-				} else if (abc == "5") {
+				} else if (enemyKind == "5") {
 					waveFormation.push(5);
 					enemiesLeft++;
-				} else if (abc == "6") {
+				} else if (enemyKind == "6") {
 					waveFormation.push(6);
 					enemiesLeft++;
-				} else if (abc == "7") {
+				} else if (enemyKind == "7") {
 					waveFormation.push(7);
 					enemiesLeft++;
-				} else if (abc == "8") {
+				} else if (enemyKind == "8") {
 					waveFormation.push(8);
 					enemiesLeft++;
-				}else if (abc == "9") {
+				}else if (enemyKind == "9") {
 					waveFormation.push(9);
 					enemiesLeft++;
-				}else if (abc == "10") {
+				}else if (enemyKind == "10") {
 					waveFormation.push(10);
 					enemiesLeft++;
 				}
@@ -1745,7 +1745,7 @@ public class Game : MonoBehaviour
 		updateButtonObj.transform.position = new Vector3(temTowerObject.transform.position.x + 0.9f, temTowerObject.transform.position.y + 0.1f, temTowerObject.transform.position.z);
 	}
 	
-	public virtual void hidUSButton(){
+	public virtual void hideUSButton(){
 		salseButtonObj.transform.position = new Vector3(-100,-100,-100);
 		updateButtonObj.transform.position = new Vector3(-100,-100,-100);
 	}
@@ -1755,22 +1755,22 @@ public class Game : MonoBehaviour
 		if(Physics.Raycast(ray, out USHit , 20)){
 			if(USHit.transform.name == "salseButton"){
 				salseTemple();
-				hidUSButton();
+				hideUSButton();
 			}else if(USHit.transform.name == "updateButton"){
 				if(updateActionFlag){
 					updateTemple();
-					hidUSButton();
+					hideUSButton();
 				}
 			}
 		}
 	}
 
 	public virtual System.Collections.IEnumerator blinkBombButton (){
-		int cc = 0;
+		int frames = 0;
 		bool tFlag = false;
 		blinkBombButtonFlag = true;
 		while(blinkBombButtonFlag){
-			if(cc % 5 == 0){
+			if(frames % 5 == 0){
 				if(tFlag){
 					bombPlaneStyle.normal.background = bombPlaneStyle.active.background = bombPlaneStyle.hover.background =  bombPlaneButtonTs[0] as Texture2D;
 				}else{
@@ -1779,7 +1779,7 @@ public class Game : MonoBehaviour
 				tFlag = !tFlag;
 			}
 			yield return null;
-			cc ++;
+			frames ++;
 		}
 
 	}

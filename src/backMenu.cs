@@ -15,7 +15,7 @@ public class backMenu : MonoBehaviour
     private Game gameScript;
     private GameObject gameObj;
     public GameObject PauseMenuObj;
-    private Texture BBg;
+    private Texture blackBg;
     private PauseMenu PauseMenuJs;
  
  
@@ -35,7 +35,7 @@ public class backMenu : MonoBehaviour
 
         PauseMenuJs = ((PauseMenu)PauseMenuObj.GetComponent(typeof(PauseMenu)));
 
-        BBg=((Texture)(Resources.Load("textures/UI/blackScreen")));
+        blackBg=((Texture)(Resources.Load("textures/UI/blackScreen")));
     }
 
     public virtual void OnGUI()
@@ -44,7 +44,7 @@ public class backMenu : MonoBehaviour
 
         if (gameObject.active)
         {
-            GUI.DrawTexture(new Rect(0, 0, sw, sh), BBg);
+            GUI.DrawTexture(new Rect(0, 0, sw, sh), blackBg);
             GUI.DrawTexture(new Rect(sw * 0.29f, sh * 0.293f, sw * 0.413f, sh * 0.39f), guiTexture.texture);
 
             if (GUI.Button(myStyleRect, string.Empty, myStyle))

@@ -28,7 +28,7 @@ public class PauseMenu : MonoBehaviour
 	private float sh;
 	private bool flag = true;
 	private Texture buttonBg;
-	private Texture BBg;
+	private Texture blackBg;
 	private Game gameScript;
 
 	public virtual void Start()
@@ -44,7 +44,7 @@ public class PauseMenu : MonoBehaviour
 		this.quitRect = new Rect(this.sw * 0.389f, this.sh * 0.706f, this.sw * 0.222f, this.sh * 0.115f);
 		this.bgRect = new Rect(this.sw * 0.332f, this.sh * 0.147f, this.sw * 0.338f, this.sh * 0.727f);
 		this.helppicRect = new Rect(0F, 0F, this.sw, this.sh);
-		this.BBg = Resources.Load("textures/UI/blackScreen") as Texture;
+		this.blackBg = Resources.Load("textures/UI/blackScreen") as Texture;
 		this.buttonBg = Resources.Load("textures/UI/选项框") as Texture;
 		this.againStyle.normal.background = Resources.Load("textures/UI/选项-重新游戏") as Texture2D;
 		this.againStyle.hover.background = this.againStyle.active.background = Resources.Load("textures/UI/选项-重新游戏-暗") as Texture2D;
@@ -62,7 +62,7 @@ public class PauseMenu : MonoBehaviour
 
 	public virtual void OnGUI()
 	{
-		GUI.DrawTexture(new Rect(0F, 0F, this.sw, this.sh), this.BBg);
+		GUI.DrawTexture(new Rect(0F, 0F, this.sw, this.sh), this.blackBg);
 		if (helppicFlag)
 		{
 			GUI.DrawTexture(new Rect(0F, 0F, this.sw, this.sh), this.gameScript.hpPics[this.gameScript.hpPicTurn]);

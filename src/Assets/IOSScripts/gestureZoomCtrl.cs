@@ -7,7 +7,7 @@ public class gestureZoomCtrl : MonoBehaviour
 
 	private float			moveUnit;			//每次滑动移动的距离
 	private Touch			touchOld;
-	private Vector3			mosueOld;
+	private Vector3			mouseOld;
 	private Vector2 		oldPosition1;		//用来记录上一次两指的位置
 	private Vector2 		oldPosition2;
 	private Touch 			touchNew;				//记录新的触摸状态
@@ -76,11 +76,11 @@ public void Update ()
 			//判断方向  位置
 			if(isEnlarge(oldPosition1, oldPosition2, tempPosition1, tempPosition2))  //放大
 			{
-			    StartCoroutine(zoomIna());
+			    StartCoroutine(zoomIn());
 			}
 			else                      //缩小
 			{ 
-				StartCoroutine(zoomOuta());
+				StartCoroutine(zoomOut());
 			}
 			
 			oldPosition1 = tempPosition1;
@@ -142,7 +142,7 @@ public bool isEnlarge (Vector2 oP1, Vector2 oP2, Vector2 nP1, Vector2 nP2)
 	
 	
 	
-public IEnumerator zoomOuta()
+public IEnumerator zoomOut()
 {
 	float zoomUnit = 0.2f;
 	
@@ -163,7 +163,7 @@ public IEnumerator zoomOuta()
 	isCanZoomIn = true;
 }
 
-public IEnumerator zoomIna()
+public IEnumerator zoomIn()
 {
 	float zoomUnit = 0.2f;
 	

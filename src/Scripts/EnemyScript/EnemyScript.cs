@@ -97,13 +97,13 @@ public class EnemyScript : MonoBehaviour
     private static TextAsset way_point_quantity_config = (TextAsset)Resources.Load("config_text/way_point_quantity_config");
 
     //挂载生命条，为了在敌人被杀会把血条杀掉
-    HealthBarScript script;
+    HealthBarScript healthBarScript;
 
     //trash残骸
     public GameObject trashObj;
 
     //通过脚本获得CameraShake的脚本里的一个函数的引用
-    cameraShakeCtrl mCameraECEJs;
+    cameraShakeCtrl cameraShakeJs;
 
     //敌人瞄准的目标
     public GameObject thisAim;
@@ -130,7 +130,7 @@ public class EnemyScript : MonoBehaviour
         lose_score.volume = messageCarrier.musicVolume;
 
         //get the references (this function)
-        mCameraECEJs = (cameraShakeCtrl)Camera.main.gameObject.GetComponent("cameraShakeCtrl");
+        cameraShakeJs = (cameraShakeCtrl)Camera.main.gameObject.GetComponent("cameraShakeCtrl");
 
         //get the current accel 记录初始的加速度
         iniAccel = (int)accel;
@@ -152,7 +152,7 @@ public class EnemyScript : MonoBehaviour
         childPlaneForShowPic = myTransform.GetChild(1);
 
         /*生命条*/
-        script = (HealthBarScript)GetComponent("HealthBarScript");
+        healthBarScript = (HealthBarScript)GetComponent("HealthBarScript");
 
         //计算初始化的航线的数目和老巢的位置以及赋值
         initLvData();
@@ -182,7 +182,7 @@ public class EnemyScript : MonoBehaviour
                     StartCoroutine(revealTank());
                 }
             }
-            if (!dead && script.currHealth <= 0)
+            if (!dead && healthBarScript.currHealth <= 0)
             {
                 gameScript.playersWood = gameScript.playersWood + obtainziYuan;
                 gameScript.playerScore = gameScript.playerScore + obtainScore;
@@ -257,7 +257,7 @@ public class EnemyScript : MonoBehaviour
         //残骸、爆炸、摄像机抖动（需要一些发散性，随机性。
         UnityEngine.Object.Instantiate(trashObj, new UnityEngine.Vector3(childPlaneForShowPic.position.x, gameObj.transform.position.y + 0.01f, childPlaneForShowPic.position.z), UnityEngine.Quaternion.Euler(0, UnityEngine.Random.rotation.y, 0));
         UnityEngine.Object.Instantiate(boombPrab, new UnityEngine.Vector3(childPlaneForShowPic.position.x, gameObj.transform.position.y + 0.5f, childPlaneForShowPic.position.z), Quaternion.identity);
-        mCameraECEJs.StartCoroutine(mCameraECEJs.explodeCameraEffect());
+        cameraShakeJs.StartCoroutine(cameraShakeJs.explodeCameraEffect());
 
         //销毁血条
         destroyHealthBar();
@@ -288,8 +288,8 @@ public class EnemyScript : MonoBehaviour
     //消除血条
     public virtual void destroyHealthBar()
     {
-        UnityEngine.Object.Destroy(script.healthBarObj);
-        UnityEngine.Object.Destroy(script);
+        UnityEngine.Object.Destroy(healthBarScript.healthBarObj);
+        UnityEngine.Object.Destroy(healthBarScript);
         //一但敌人被摧毁，更新UI的上部分
         updateLeftEnemyBar();
     }
@@ -548,9 +548,9 @@ public class EnemyScript : MonoBehaviour
         thisTankPlan.renderer.material.color = tempColor;
 
         //血条跟着一起走,如果此时血条已经加载完毕了的话
-        if (script && script.healthBarObj)
+        if (healthBarScript && healthBarScript.healthBarObj)
         {
-            script.healthBarObj.SetActiveRecursively(false);
+            healthBarScript.healthBarObj.SetActiveRecursively(false);
         }
 
     }
@@ -577,6 +577,6 @@ public class EnemyScript : MonoBehaviour
         }
 
         //提供显示血条
-        script.healthBarObj.SetActiveRecursively(true);
+        healthBarScript.healthBarObj.SetActiveRecursively(true);
     }
 }
