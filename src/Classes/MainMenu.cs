@@ -163,16 +163,4 @@ public class MainMenu : MonoBehaviour
 		this.www = new WWW(url);
 		yield return this.www;
 	}
-
-	public MainMenu()
-	{
-		this.initLevelButtonStyleFlage = true;
-	}
-
-	static MainMenu()
-	{
-		isPlayAnimation = false;
-		killedEnemies = 0;
-		levelSelectNum = 0;
-	}
 }

@@ -15,10 +15,6 @@ public class AnswerOver : MonoBehaviour {
 	  public GameObject selectLevelObj;
 	  public GameObject lv12endMenu;
 	  private bool showGUI;
-	  public AnswerOver() {
-		sw = Screen.width;
-		sh = Screen.height;
-	}
 	public virtual void Start() {
 		level = Game.cLevel;
 		sw = Screen.width;
