@@ -32,17 +32,17 @@ public class ArrowScript : MonoBehaviour
 			if(Game.soundSwitch)			be_shooted_obj.Play();
 			
 			Destroy(this.gameObject);        //子弹消失
-			HealthBarScript 	script;
+			HealthBarScript 	healthBarScript;
 		
 			//击中坦克效果
-			script = (HealthBarScript)enemy.transform.root.gameObject.GetComponent ("HealthBarScript"); 
-			GameObject pGameObject = Instantiate (ps, 
+			healthBarScript = (HealthBarScript)enemy.transform.root.gameObject.GetComponent ("HealthBarScript"); 
+			Instantiate (ps, 
 			          				              new Vector3 (enemy.transform.root.position.x, enemy.transform.root.position.y + 0.5f, enemy.transform.root.position.z), 
-												  Quaternion.identity) as GameObject;
+												  Quaternion.identity);
 			
-			if (script.currHealth <= 0) 	return ;
+			if (healthBarScript.currHealth <= 0) 	return ;
 			
-			script.currHealth = script.currHealth - shangHai;
+			healthBarScript.currHealth = healthBarScript.currHealth - shangHai;
 			
 			gameObject.rigidbody.velocity = Vector3.zero;           //停止移动
 		}
