@@ -532,7 +532,7 @@ public class Game : MonoBehaviour
 
 	private gestureZoomCtrl gz;
 
-	public Game(){
+	public virtual void Awake (){
 		tower1SalsePrice = (int)(towerLv1Price * towerLv1PriceRebate);
 		tower2SalsePrice = (int)(towerLv2Price * towerLv2PriceRebate);
 		tower3SalsePrice = (int)(towerLv3Price * towerLv3PriceRebate);
@@ -548,7 +548,7 @@ public class Game : MonoBehaviour
 	}
 	
 	public virtual System.Collections.IEnumerator  adjustWin (){
-		if(enemiesLeft <= 0 && baseHealth > 0){
+		if(enemiesLeft <= 0 && baseHealth > 0 && !isRingSuccess){
 			if(cLevel == 2 || cLevel == 8){
 				if(tankCounterForShow > 0){
 					initOneTank(cLevel == 2 ? tank1: bossPrefab3 , true);
@@ -567,6 +567,7 @@ public class Game : MonoBehaviour
 						initCurrentTotalBombPlaneNums(true);
 					}
 					if(planeBombReleaseFlag){
+						isRingSuccess = true;
 						showHandTip = false;
 						yield return new WaitForSeconds(3);
 						destroyGameObjects();
@@ -578,6 +579,7 @@ public class Game : MonoBehaviour
 					}
 				}
 			}else if(cLevel == 11){
+				isRingSuccess = true;
 				GameObject bombPlaneObj = GameObject.Find("bombPlane");
 				bombPlane bombPlaneJs = bombPlaneObj.GetComponent(typeof(bombPlane)) as bombPlane;
 				bombPlaneJs.bombEffectOffsetTop = 4;
@@ -717,7 +719,7 @@ public class Game : MonoBehaviour
 
 		int obsMax = UnityEngine.Random.Range(leastTowerNum,rMinusNum);
 		for(int i=0;i<obsMax;i++){
-			Destroy(GameObject.FindGameObjectsWithTag("shitou")[UnityEngine.Random.Range(0, GameObject.FindGameObjectsWithTag("shitou").Length-1)]);
+			DestroyImmediate(GameObject.FindGameObjectsWithTag("shitou")[UnityEngine.Random.Range(0, GameObject.FindGameObjectsWithTag("shitou").Length)]);
 		}
 
 		bombPlanePrefab = GameObject.Find("bombPlane");

@@ -53,6 +53,11 @@ public class BattleTests : Play
 		Build(0.64f, "stone4");
 		Assert.Equal("tower4Lv1", GameObject.FindGameObjectWithTag("tower4Lv1").tag);
 		Assert.Equal(0, Game.playersWood);
+		// a level set to take away stones at start takes that many, any of them
+		Engine.Load(4);
+		(Game.leastTowerNum, Game.rMinusNum) = (5, 5);
+		Engine.Step();
+		Assert.Empty(GameObject.FindGameObjectsWithTag("shitou"));
 	}
 
 	[Fact]
@@ -201,5 +206,15 @@ public class BattleTests : Play
 		cam.position = new Vector3(-5, cam.position.y, 0);
 		Wait(1);
 		Assert.Equal(-3, cam.position.x, 2);
+		// a pinch held over several frames that turns back at the end zooms once, at its own speed
+		void Pinch(TouchPhase phase, float spread) => Engine.Touches(
+			new Touch { phase = phase, position = new Vector2(Screen.width * (0.5f - spread / 2), Screen.height / 2) },
+			new Touch { phase = phase, position = new Vector2(Screen.width * (0.5f + spread / 2), Screen.height / 2) });
+		float y = cam.position.y;
+		Pinch(TouchPhase.Began, 0.6f);
+		foreach (float spread in new[] { 0.5f, 0.4f, 0.3f, 0.5f }) Pinch(TouchPhase.Moved, spread);
+		Assert.InRange(cam.position.y, y, y + 0.81f);
+		Wait(1);
+		Assert.InRange(cam.position.y, 6.9f, 7.1f);
 	}
 }

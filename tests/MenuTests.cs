@@ -11,6 +11,7 @@ public class MenuTests : Play
 		Assert.Equal(0.5f, PlayerPrefs.GetFloat("musicVolume"));
 		Assert.Equal(0.5f, PlayerPrefs.GetFloat("bgMusicVolume"));
 		Assert.InRange(PlayerPrefs.GetInt("playerName"), 1000, 9999);
+		Assert.Equal(PlayerPrefs.GetInt("playerName"), messageCarrier.playerName);
 		Click(0.5f, 0.58f);
 		Assert.NotNull(Find("selectLevel"));
 		Load(0);

@@ -87,6 +87,8 @@ public class ProgressionTests : Play
 		Wait(0.5f);
 		Assert.Equal(-1.8f, Find("bombPlane").transform.position.z);
 		Assert.NotNull(Find("tankBoomb(Clone)"));
+		var booms = Engine.SceneObjects().Where(g => g.name == "tankBoomb(Clone)").ToList();
+		Assert.Equal(booms.Count, booms.Select(g => g.transform.position.x).Distinct().Count());
 		Assert.True(enemy.currHealth < 90);
 		Wait(2);
 		Assert.True(Game.planeBombReleaseFlag);
@@ -256,6 +258,10 @@ public class ProgressionTests : Play
 		Engine.Tap("lane1");
 		WaitFor(() => Find("winGUI"), 10);
 		Assert.Equal(9, PlayerPrefs.GetInt("lastPlayLevel"));
+		Click(0.6f, 0.76f);
+		Wait(2.5f);
+		Assert.Null(Find("winGUI"));
+		Assert.NotNull(Find("selectLevel"));
 	}
 
 	[Fact]
@@ -291,10 +297,16 @@ public class ProgressionTests : Play
 		Assert.True(Shows("第十章失败结局"));
 		Click(0.9f, 0.05f);
 		Assert.NotNull(Find("selectLevel"));
+		PlayerPrefs.SetInt("currentTotalBombPlane", 3);
+		PlayerPrefs.SetInt("Lv9BombPlaneUseTimes", 1);
 		Load(12);
 		Game.playersWood = 5000;
 		Build(0.64f, "stone1", "stone2", "stone3", "stone4", "stone5");
+		Click(0.79f, 0.9f);
+		Wait(1);
+		Engine.Tap("lane1");
 		WaitFor(() => Find("winGUI"), 90);
+		Assert.Equal(1, PlayerPrefs.GetInt("currentTotalBombPlane"));
 		Wait(10.1f);
 		Assert.True(Shows("第十章胜利结局"));
 		Click(0.9f, 0.05f);

@@ -62,9 +62,9 @@ public class bombPlane : MonoBehaviour
 				if(distFromPrimaryPoint > flyDistTem){
 						
 					//give off bmob effect
-					Instantiate(bombEffectPrefab,new Vector3(tr.position.x - UnityEngine.Random.Range(0,1),0.1f,UnityEngine.Random.Range(bombEffectOffsetBottom,bombEffectOffsetTop)),Quaternion.identity);
-					Instantiate(bombEffectPrefab,new Vector3(tr.position.x - UnityEngine.Random.Range(0,1),0.1f,UnityEngine.Random.Range(bombEffectOffsetBottom,bombEffectOffsetTop)),Quaternion.identity);
-					Instantiate(bombEffectPrefab,new Vector3(tr.position.x - UnityEngine.Random.Range(0,1),0.1f,UnityEngine.Random.Range(bombEffectOffsetBottom,bombEffectOffsetTop)),Quaternion.identity);
+					Instantiate(bombEffectPrefab,new Vector3(tr.position.x - UnityEngine.Random.Range(0,1f),0.1f,UnityEngine.Random.Range(bombEffectOffsetBottom,bombEffectOffsetTop)),Quaternion.identity);
+					Instantiate(bombEffectPrefab,new Vector3(tr.position.x - UnityEngine.Random.Range(0,1f),0.1f,UnityEngine.Random.Range(bombEffectOffsetBottom,bombEffectOffsetTop)),Quaternion.identity);
+					Instantiate(bombEffectPrefab,new Vector3(tr.position.x - UnityEngine.Random.Range(0,1f),0.1f,UnityEngine.Random.Range(bombEffectOffsetBottom,bombEffectOffsetTop)),Quaternion.identity);
 				
 					//产生炸弹 自己飞的
 					Instantiate(bombBullet,tr.position,Quaternion.identity);

@@ -32,6 +32,7 @@ namespace UnityEngine
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Cloner.Instantiate(original, position, rotation); }
 		public static void Destroy(Object obj) { Engine.DestroyLater(obj); }
 		public static void DestroyObject(Object obj) { Engine.DestroyLater(obj); }
+		public static void DestroyImmediate(Object obj) { Engine.Kill(obj); }
 	}
 
 	public class GameObject : Object

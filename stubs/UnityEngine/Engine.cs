@@ -244,7 +244,7 @@ namespace UnityStandIn
 			Input.Clear();
 		}
 
-		static void Kill(Object o)
+		internal static void Kill(Object o)
 		{
 			if (o.destroyed) return;
 			if (o is GameObject g)

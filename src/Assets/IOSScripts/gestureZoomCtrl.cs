@@ -76,11 +76,11 @@ public void Update ()
 			//判断方向  位置
 			if(isEnlarge(oldPosition1, oldPosition2, tempPosition1, tempPosition2))  //放大
 			{
-			    StartCoroutine(zoomIn());
+			    if(isCanZoomIn) StartCoroutine(zoomIn());
 			}
 			else                      //缩小
 			{ 
-				StartCoroutine(zoomOut());
+				if(isCanZoomOut) StartCoroutine(zoomOut());
 			}
 			
 			oldPosition1 = tempPosition1;
@@ -146,7 +146,7 @@ public IEnumerator zoomOut()
 {
 	float zoomUnit = 0.2f;
 	
-	isCanZoomIn = false;
+	isCanZoomIn = isCanZoomOut = false;
 	isCanMove = false;
 			
 	while(myTransform.position.y < yMaxValue)
@@ -167,7 +167,7 @@ public IEnumerator zoomIn()
 {
 	float zoomUnit = 0.2f;
 	
-	isCanZoomOut = false;							//方便使用时机 测试数
+	isCanZoomIn = isCanZoomOut = false;							//方便使用时机 测试数
 	
 	
 	while(myTransform.position.y > yMinValue)

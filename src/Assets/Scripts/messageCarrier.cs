@@ -26,6 +26,7 @@ public void Awake ()
 	{
 		int rand = Random.Range (1000, 10000);
 		PlayerPrefs.SetInt ("playerName", rand);
+		playerName = rand;
 	}
 	
 	positionScore = PlayerPrefs.GetInt ("positionScore");				

@@ -73,7 +73,7 @@ public class AnswerSucces : MonoBehaviour {
 		initNums ();
 		Debug.Log("level=="+level);
 		Debug.Log("InitshowGUI="+showGUI);
-		if (level != 2&&level!=8&&level !=11) {
+		if (level != 2&&level!=8&&level !=11&&level !=12) {
 			if (gameJs.bombUseTimes>0) {
 				PlayerPrefs.SetInt("currentTotalBombPlane",PlayerPrefs.GetInt("currentTotalBombPlane")-gameJs.bombUseTimes);
 				PlayerPrefs.Save();
