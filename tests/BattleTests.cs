@@ -206,14 +206,12 @@ public class BattleTests : Play
 		cam.position = new Vector3(-5, cam.position.y, 0);
 		Wait(1);
 		Assert.Equal(-3, cam.position.x, 2);
-		// a pinch held over several frames that turns back at the end zooms once, at its own speed
-		void Pinch(TouchPhase phase, float spread) => Engine.Touches(
-			new Touch { phase = phase, position = new Vector2(Screen.width * (0.5f - spread / 2), Screen.height / 2) },
-			new Touch { phase = phase, position = new Vector2(Screen.width * (0.5f + spread / 2), Screen.height / 2) });
+		// pinches one after another, the last turning back, zoom once, at its own speed
 		float y = cam.position.y;
-		Pinch(TouchPhase.Began, 0.6f);
-		foreach (float spread in new[] { 0.5f, 0.4f, 0.3f, 0.5f }) Pinch(TouchPhase.Moved, spread);
-		Assert.InRange(cam.position.y, y, y + 0.81f);
+		Program.Run(new[] { "pinch", "in" });
+		Program.Run(new[] { "pinch", "in" });
+		Assert.InRange(cam.position.y, y, y + 0.61f);
+		Program.Run(new[] { "pinch", "out" });
 		Wait(1);
 		Assert.InRange(cam.position.y, 6.9f, 7.1f);
 	}
